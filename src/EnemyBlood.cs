@@ -69,7 +69,7 @@ public class EnemyBlood : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		if( GameData.gameState != GameData.GameState.GS_GAMING ) 
+		if( GameData.gameState != GameState.GAMEPLAY ) 
 		{
 			if( bShowBlood )
 			{

@@ -93,7 +93,7 @@ public class FingerEvent : MonoBehaviour {
 	}
     void FingerGestures_OnFingerMove(int fingerIndex, Vector2 fingerPos)
     {
-		if(!GameSniper.playerController  || GameData.gameState != GameData.GameState.GS_GAMING )return;
+		if(!GameSniper.playerController  || GameData.gameState != GameState.GAMEPLAY )return;
 		
 		if( beginFingerIndex == fingerIndex && bFingerMoveEnable)
 		{

@@ -36,7 +36,7 @@ public class GangsterManagerS : MonoBehaviour {
             // Resetting the wave and kill counts starts a new round from wave 1.
             curWave = 0;
             GameData.gCountKilled_DefaultMode = 0;
-            GameSniper.crossFireState = CrossFireState.NO_CrossFire;
+            GameSniper.crossFireState = CrossFireState.None;
 
             if(!GameData.bGameActivate)
                 GameData.gCountOneLevel_DefaultMode = 3 + GameData.level_DefaultMode;
@@ -51,7 +51,7 @@ public class GangsterManagerS : MonoBehaviour {
         else {
             curWave = 0;
             GameData.gCountKilled_CustomMode = 0;
-            GameSniper.crossFireState = CrossFireState.NO_CrossFire;
+            GameSniper.crossFireState = CrossFireState.None;
         }
         
         if (GameData.curMode == GameMode.DefaultMode)

@@ -284,7 +284,7 @@ public class GangsterS : MonoBehaviour
 	 /// </summary>
 	 void Update () 
      {
-         if (GameData.gameState != GameState.Game||Player.bGameOver||Msg.bShowMsg)
+         if (GameData.gameState != GameState.GAMEPLAY||Player.bGameOver||Msg.bShowMsg)
          {
              if (man)
              {

@@ -52,7 +52,7 @@ public class MenuSniper : MonoBehaviour {
 			medicalCount.text=""+GameData.medicalCount;
 			coinsCount.text=""+GameData.coinCount;
 			
-			if(GameData.curMode==GameMode.LEVELMODE){
+			if(GameData.curMode==GameMode.DefaultMode){
 				modeLevel.SetActiveRecursively(true);
 				modeNoLevel.SetActiveRecursively(false);
 			}else{

@@ -29,7 +29,7 @@ public static class Messenger
     {
         MessengerInternal.OnListenerRemoving (eventType, handler);
         // Delegate - drops the last matching occurrence of handler. Removing the only subscriber
-        // leaves null under the key, and removing an absent handler leaves the entry unchanged.
+        // leaves null, and OnListenerRemoved drops the entry; an absent handler changes nothing.
         eventTable[eventType] = (Callback)eventTable [eventType] - handler;
         MessengerInternal.OnListenerRemoved (eventType);
     }
@@ -49,8 +49,8 @@ public static class Messenger
         MessengerInternal.OnBroadcasting (eventType, mode);
 		
         Delegate d;
-        // A name with no entry is skipped here. A stored delegate of another signature, or a null
-        // value, fails the as cast and reaches the throw below.
+        // A name with no entry is skipped here. A stored delegate of another signature fails the
+        // as cast and reaches the throw below.
         if (eventTable.TryGetValue(eventType, out d)) {
             Callback callback = d as Callback;
 			

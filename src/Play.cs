@@ -55,7 +55,7 @@ public class Play : MonoBehaviour {
 		coinsCount.text=""+GameData.coinCount;
 		bloodValue.sliderValue=Player.lifeValue*0.01f;
 		bloodV.text=""+Player.lifeValue+"/100";
-		if(GameData.curMode==GameMode.LEVELMODE){
+		if(GameData.curMode==GameMode.DefaultMode){
 			if(!level.gameObject.active){
 				level.gameObject.SetActiveRecursively(true);
 				levelTexture.gameObject.SetActiveRecursively(true);

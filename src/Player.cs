@@ -237,7 +237,7 @@ public class Player : MonoBehaviour {
     void Update()
     {
         // Nothing runs outside the PLAY state, so menus freeze the player.
-        if(GameData.gameState!=GameState.PLAY)
+        if(GameData.gameState!=GameState.GAMEPLAY)
             return ;	
 
 		// While airborne, fall at a fixed 5.1 units per second.

@@ -419,7 +419,7 @@ public class Store : MonoBehaviour
 		{
 			if (GameData.curMode == GameMode.Custom)
 			{
-				GameData.saveGameMode(GameMode.Level);
+				GameData.saveGameMode(GameMode.DefaultMode);
 				Rect r = modeTexture.pixelInset;
 				r.x = modeBgTexture.pixelInset.x;
 				modeTexture.pixelInset = r;
