@@ -207,16 +207,6 @@ namespace UnityEngine
         public static bool Loading = true;
         public static int FrameCount { get; private set; }
 
-        /// <summary>A fresh, empty scene: everything earlier is destroyed.</summary>
-        public static void Reset()
-        {
-            foreach (var g in objects) g.destroyed = true;
-            objects = new List<GameObject>();
-            invokes.Clear(); coroutines.Clear(); destroyQueue.Clear();
-            Time.time = 0; FrameCount = 0; Loading = true;
-            Input.Reset(); FingerGestures.Reset(); Camera.Reset();
-        }
-
         /// <summary>Keeps a built object and its children out of the scene, as a prefab.</summary>
         public static T Prefab<T>(T obj) where T : Object
         {

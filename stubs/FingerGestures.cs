@@ -9,5 +9,4 @@ public static class FingerGestures
     public static void MoveBegin(int finger, Vector2 position) => OnFingerMoveBegin?.Invoke(finger, position);
     public static void Move(int finger, Vector2 position) => OnFingerMove?.Invoke(finger, position);
     public static void MoveEnd(int finger, Vector2 position) => OnFingerMoveEnd?.Invoke(finger, position);
-    internal static void Reset() { OnFingerMoveBegin = OnFingerMove = OnFingerMoveEnd = null; }
 }

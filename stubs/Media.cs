@@ -139,7 +139,6 @@ namespace UnityEngine
         public static Camera main => cached && cached.gameObject.activeSelf && cached.enabled && cached.tag == "MainCamera" ? cached
             : cached = Engine.Live().Where(g => g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c && c.enabled);
         public static Camera mainCamera => main;
-        internal static void Reset() => cached = null;
 
         public float aspect => (float)Screen.width / Screen.height;
         public Matrix4x4 projectionMatrix
@@ -190,7 +189,6 @@ namespace UnityEngine
             mouseDown = false;
             foreach (var k in held.Where(p => p.Value <= Time.time + 1e-4f).Select(p => p.Key).ToList()) held.Remove(k);
         }
-        internal static void Reset() { held.Clear(); EndFrame(); }
     }
 
     /// <summary>Kept in the file that the environment variable PLAYERPREFS_FILE names (default PlayerPrefs.txt).</summary>
