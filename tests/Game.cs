@@ -1,0 +1,59 @@
+// Runs each test in a fresh copy of the game, as a new process would have it, and plays typed
+// commands through the start's host.
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Runtime.Loader;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Game
+{
+    static readonly string[] Fresh = { "Assembly-CSharp", "UnityEngine", "sniper", "Tests" };
+    static StringWriter output;
+
+    class FreshContext : AssemblyLoadContext
+    {
+        public FreshContext() : base(isCollectible: true) { }
+        protected override Assembly Load(AssemblyName name) =>
+            Fresh.Contains(name.Name) ? LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll")) : null;
+    }
+
+    /// <summary>Runs the body in a fresh load of the game: every static as at program start.</summary>
+    public static void Run(Action body)
+    {
+        if (AssemblyLoadContext.GetLoadContext(typeof(Game).Assembly) is FreshContext) { body(); return; }
+        var context = new FreshContext();
+        var method = context.LoadFromAssemblyPath(typeof(Game).Assembly.Location).ManifestModule.ResolveMethod(body.Method.MetadataToken);
+        try { method.Invoke(method.IsStatic ? null : Activator.CreateInstance(method.DeclaringType, true), null); }
+        catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+        finally { Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true }); context.Unload(); }
+    }
+
+    /// <summary>A new saved-data file for the next start.</summary>
+    public static void NewSave() => Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.GetTempFileName());
+
+    /// <summary>Starts the game on the current saved data; returns what it printed.</summary>
+    public static string Start(int width = 800, int height = 480)
+    {
+        output = new StringWriter();
+        Console.SetOut(output);
+        UnityEngine.Screen.width = width; UnityEngine.Screen.height = height;
+        UnityEngine.Random.seed = 7;
+        Host.Start();
+        return output.ToString();
+    }
+
+    /// <summary>Plays command lines; returns what they printed.</summary>
+    public static string Do(params string[] commands)
+    {
+        int mark = output.GetStringBuilder().Length;
+        foreach (var c in commands) Host.Execute(c);
+        return output.ToString().Substring(mark);
+    }
+
+    public static string Screen => Host.Show();
+}
