@@ -4,8 +4,15 @@ using UnityEngine;
 
 public static class Program
 {
-    public static void Main()
+    /// <summary>An optional argument sets the screen size, e.g. 1600x960 (800x480 by default).</summary>
+    public static void Main(string[] args)
     {
+        if (args.Length > 0)
+        {
+            var size = args[0].Split('x');
+            Screen.width = int.Parse(size[0]);
+            Screen.height = int.Parse(size[1]);
+        }
         Console.WriteLine("Sniper on the engine stand-in. Commands: tap NAME, key NAME [SECONDS], drag X1 Y1 X2 Y2, slide NAME VALUE, type NAME TEXT, wait SECONDS, show, quit");
         Host.Start();
         string line;
