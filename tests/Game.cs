@@ -48,10 +48,13 @@ public static class Game
     }
 
     /// <summary>Plays command lines; returns what they printed.</summary>
-    public static string Do(params string[] commands)
+    public static string Do(params string[] commands) => Printed(() => { foreach (var c in commands) Host.Execute(c); });
+
+    /// <summary>What the action printed.</summary>
+    public static string Printed(Action action)
     {
         int mark = output.GetStringBuilder().Length;
-        foreach (var c in commands) Host.Execute(c);
+        action();
         return output.ToString().Substring(mark);
     }
 
