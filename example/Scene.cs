@@ -142,7 +142,7 @@ public static class Scene
         }).ToArray();
         var bomb = Obj("Bomb", null);
         Add<Bomb>(bomb).bombBz = Effect("BombBlast", 1);
-        Add<Rigidbody>(bomb).mass = 5;
+        Add<Rigidbody>(bomb).mass = 3;
         Add<Renderer>(bomb);
         player.bomb = Engine.Prefab(bomb);
 

@@ -59,4 +59,18 @@ public static class Game
     }
 
     public static string Screen => Host.Show();
+
+    /// <summary>Drags, as a player aiming by what show prints, until the point sits mid-screen.</summary>
+    public static void Aim(Vector3 target)
+    {
+        for (int i = 0; i < 3; i++)
+        {
+            var cam = Camera.main;
+            Vector2 p = cam.WorldToScreenPoint(target).Value;
+            float w = UnityEngine.Screen.width, h = UnityEngine.Screen.height, t = (float)Math.Tan(cam.fov * Mathf.Deg2Rad / 2);
+            float yaw = (float)Math.Atan((p.x / w * 2 - 1) * t * cam.aspect) * Mathf.Rad2Deg, pitch = (float)Math.Atan((p.y / h * 2 - 1) * t) * Mathf.Rad2Deg;
+            float perPixel = 800f / w * cam.fov * 0.0167f * GameData.sensitivityValue;
+            Do(FormattableString.Invariant($"drag {w / 2} {h / 2} {w / 2 + yaw / perPixel} {h / 2 + pitch / perPixel}"));
+        }
+    }
 }
