@@ -139,3 +139,133 @@ public class CombatTests
         Assert.Equal(0, GameData.gunBullets[7]);
     });
 }
+
+public class GangsterTests
+{
+    static GangsterS[] Wave()
+    {
+        Game.NewSave();
+        Game.Start();
+        Game.Do("tap Map1", "tap StorePlay", "wait 4.1");
+        return GameObject.FindGameObjectsWithTag("Gangsters").Select(g => g.GetComponent<GangsterS>()).ToArray();
+    }
+
+    [Fact]
+    public void GangstersPatrolUntilHitThenFightWithinTheLimitTakeCoverShootAndReload() => Game.Run(() =>
+    {
+        var gangsters = Wave();
+        var start = gangsters.Select(g => g.transform.position).ToArray();
+        Game.Do("wait 8");
+        Assert.All(gangsters, g => Assert.Equal(GangsterStateS.Idle, g.gState));
+        Assert.Contains(gangsters, g => Vector3.Distance(g.transform.position, start[System.Array.IndexOf(gangsters, g)]) > 1);
+        Assert.Equal(100, Player.lifeValue);
+
+        gangsters[0].gameObject.SendMessage("ApplyDamage", false);
+        Assert.Equal(CrossFireState.CrossFire, GameSniper.crossFireState);
+        Messenger.Broadcast("makeGangstersWaveDefaultMode");
+        Game.Do("wait 4.1");
+        gangsters = GameObject.FindGameObjectsWithTag("Gangsters").Select(g => g.GetComponent<GangsterS>()).ToArray();
+        Assert.Equal(4, gangsters.Length);
+        Assert.Equal(1, GangsterS.fightingGCount);
+        Assert.Single(gangsters, g => g.gState == GangsterStateS.Fighting);
+        Assert.Equal(3, gangsters.Count(g => g.gState == GangsterStateS.Hide));
+
+        var fighter = gangsters.Single(g => g.gState == GangsterStateS.Fighting);
+        bool reloaded = false, foughtAgain = false, shotAt = false;
+        for (int i = 0; i < 2000 && !foughtAgain; i++)
+        {
+            var printed = Game.Do("wait 0.02");
+            shotAt |= printed.Contains("sound: Ak47Shoot") || printed.Contains("sound: Shoot");
+            reloaded |= fighter.gState == GangsterStateS.Reload;
+            foughtAgain = reloaded && fighter.gState == GangsterStateS.Fighting;
+        }
+        Assert.True(shotAt);
+        Assert.True(foughtAgain);
+        Assert.True(Player.lifeValue < 100);
+        Assert.Contains(gangsters, g => g.gState == GangsterStateS.ReadyFight);
+    });
+
+    [Fact]
+    public void BlockedSightSendsAGangsterSearchingAndDeathPlaysItsClip() => Game.Run(() =>
+    {
+        var g = Wave()[0];
+        GameSniper.crossFireState = CrossFireState.CrossFire;
+        g.gState = GangsterStateS.Fighting;
+        g.gFighting = g.ak47Obj.active ? FIGHTING.Stand_ShootFront_AK47 : FIGHTING.Stand_ShootFront_ShotGun;
+        g.transform.position = new Vector3(-6, 0, 13);
+        for (int i = 0; i < 200 && g.gState != GangsterStateS.FindingPlayer; i++) Game.Do("wait 0.02");
+        Assert.Equal(GangsterStateS.FindingPlayer, g.gState);
+
+        var printed = Game.Printed(() => g.gameObject.SendMessage("ApplyDamage", true)) + Game.Do("wait 0.3");
+        Assert.Equal(GangsterStateS.Die, g.gState);
+        Assert.Contains("sound: dieClips", printed);
+        Assert.Matches("die_", g.animation.clip);
+        Assert.Contains("KillMsgText \"130\"", Game.Screen);
+    });
+}
+
+public class ProgressTests
+{
+    static string KillAll() => Game.Printed(() =>
+    {
+        foreach (var g in GameObject.FindGameObjectsWithTag("Gangsters")) g.SendMessage("ApplyDamage", true);
+    });
+
+    [Fact]
+    public void LastOfAWaveBringsTheNextAndLastOfTheLevelWinsAndSavesItsLevel() => Game.Run(() =>
+    {
+        Game.NewSave();
+        Game.Start();
+        Game.Do("tap Map1", "tap StorePlay", "wait 4.1");
+        Assert.Equal(4, GameData.gCountOneLevel_DefaultMode);
+        KillAll();
+        Assert.Contains("sound: nextLevel", Game.Do("wait 2.1"));
+        Assert.Contains("LevelPassed", Game.Screen);
+        Assert.Equal(2, GameData.level_DefaultMode);
+        Assert.Equal(2, PlayerPrefs.GetInt("level_DefaultMode_MAP1", 0));
+
+        Game.Do("tap OkBtn", "wait 4.1");
+        Assert.Contains("Level \"2\"", Game.Screen);
+        Assert.Equal(5, GameData.gCountOneLevel_DefaultMode);
+        int first = GameObject.FindGameObjectsWithTag("Gangsters").Length;
+        var printed = KillAll() + Game.Do("wait 0.1");
+        if (first < 5)
+        {
+            Assert.Contains("WaveLabel \"2\"", Game.Screen);
+            Assert.Contains("sound: nextWave", printed);
+            Game.Do("wait 4.1");
+            Assert.Equal(5 - first, GameObject.FindGameObjectsWithTag("Gangsters").Length);
+            KillAll();
+        }
+        Game.Do("wait 2.1");
+        Assert.Contains("LevelPassed", Game.Screen);
+        Assert.Equal(3, GameData.level_DefaultMode_MAP1);
+    });
+
+    [Fact]
+    public void CustomModeEndsAfterItsEnemyCount() => Game.Run(() =>
+    {
+        Game.NewSave();
+        GameData.saveGameMode(GameMode.Custom);
+        GameData.saveGCount(6);
+        Game.Start();
+        Game.Do("tap Map1", "tap StorePlay", "wait 4.1");
+        Assert.DoesNotContain("Level \"", Game.Screen);
+        int killed = 0;
+        for (int wave = 1; killed < 6; wave++)
+        {
+            Assert.Contains("WaveLabel \"" + wave + "\"", Game.Screen);
+            killed += GameObject.FindGameObjectsWithTag("Gangsters").Length;
+            KillAll();
+            Game.Do("wait 0.1");
+            if (killed < 6) Game.Do("wait 4");
+        }
+        Assert.Equal(6, killed);
+        Assert.Contains("sound: nextLevel", Game.Do("wait 2.1"));
+        Assert.Contains("CustomPassed", Game.Screen);
+        Assert.Equal(1, GameData.level_DefaultMode_MAP1);
+        Game.Do("tap OkBtn", "wait 4.1");
+        Assert.Equal(GameState.GAMEPLAY, GameData.gameState);
+        Assert.NotEmpty(GameObject.FindGameObjectsWithTag("Gangsters"));
+    });
+}
