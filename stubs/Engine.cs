@@ -205,7 +205,6 @@ namespace UnityEngine
 
         /// <summary>While true, scripts added to the scene wait for Load to wake, as in a scene file.</summary>
         public static bool Loading = true;
-        public static int FrameCount { get; private set; }
 
         /// <summary>Keeps a built object and its children out of the scene, as a prefab.</summary>
         public static T Prefab<T>(T obj) where T : Object
@@ -225,12 +224,10 @@ namespace UnityEngine
         }
 
         public static IEnumerable<GameObject> Live() => objects.Where(g => !g.destroyed && g.activeSelf);
-        public static IEnumerable<GameObject> All => objects.Where(g => !g.destroyed);
 
         public static void Frame()
         {
             Time.time += Time.deltaTime;
-            FrameCount++;
             var scripts = Live().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
             foreach (var mb in scripts.Where(m => m.enabled && !m.started && m)) { mb.started = true; Guard(() => Call(mb, "Start")); }
             foreach (var mb in scripts.Where(m => m.enabled && m && m.gameObject.activeSelf && !m.gameObject.destroyed)) Guard(() => Call(mb, "Update"));

@@ -130,7 +130,6 @@ namespace UnityEngine
         public const float Deg2Rad = (float)(Math.PI / 180);
         public const float Rad2Deg = (float)(180 / Math.PI);
         public static float Abs(float f) => Math.Abs(f);
-        public static int Abs(int i) => Math.Abs(i);
         public static float Sin(float f) => (float)Math.Sin(f);
         public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
     }

@@ -24,7 +24,6 @@ namespace UnityEngine
 
         public void AddClip(string clip, float length) => states[clip] = new AnimationState { name = clip, length = length };
         public AnimationState this[string clip] => states.TryGetValue(clip, out var s) ? s : null;
-        public string clip => isPlaying ? current.name : null;
         public bool isPlaying => current != null && (Time.time - startTime) * current.speed < current.length;
         public bool IsPlaying(string clip) => isPlaying && current.name == clip;
 

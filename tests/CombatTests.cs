@@ -199,7 +199,7 @@ public class GangsterTests
         var printed = Game.Printed(() => g.gameObject.SendMessage("ApplyDamage", true)) + Game.Do("wait 0.3");
         Assert.Equal(GangsterStateS.Die, g.gState);
         Assert.Contains("sound: dieClips", printed);
-        Assert.Matches("die_", g.animation.clip);
+        Assert.Contains(new[] { "die_crouch_AK47", "die_crouch_ShotGun", "die_frontdown", "die_backdown", "die_leftdown", "die_rightdown" }, g.animation.IsPlaying);
         Assert.Contains("KillMsgText \"130\"", Game.Screen);
     });
 }
