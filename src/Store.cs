@@ -796,6 +796,7 @@ public class Store : MonoBehaviour
 		}
 		else
 		{
+			bullet.gameObject.SetActiveRecursively(true);
 			bomb.gameObject.SetActiveRecursively(false);
 		}
 	}

@@ -72,7 +72,9 @@ public class MenuStoreTests
         Game.Start();
         Game.Do("tap SwitchWeapons", "tap PrevPage");
         Assert.Contains("Weapon6", Game.Screen);
+        Assert.DoesNotContain("BulletIcon", Game.Screen);
         Game.Do("tap NextPage", "tap NextPage");
+        Assert.Contains("BulletIcon", Game.Screen);
         Assert.Contains("GunPrice1 \"$3000\"", Game.Screen);
         var printed = Game.Do("tap BuyOrEquip1");
         Assert.Contains("NoCoins", Game.Screen);
