@@ -14,7 +14,7 @@ public static class GameData
 	//付费
 	public static bool bGameActivate = false;
 	public static bool bBuyedLb = false;
-	public static bool[] mapBActivate = { true, false, false };
+	public static bool[] mapBActivate = new bool[3];
 
 	//枪
 	public static int curSelectedGun = PlayerPrefs.GetInt("curSelectedGun", 0);
