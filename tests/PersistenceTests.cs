@@ -41,4 +41,37 @@ public class PersistenceTests
             Assert.Contains("MenuCoinsCount \"1234\"", Game.Screen);
         });
     }
+
+    [Fact]
+    public void PaidGunOneIsNotReadBackFromSavedData()
+    {
+        Game.NewSave();
+        System.IO.File.WriteAllText(System.Environment.GetEnvironmentVariable("PLAYERPREFS_FILE"), "gunBActivate1=1\ngunBActivate2=1\n");
+        Game.Run(() =>
+        {
+            Game.Start();
+            Assert.False(GameData.gunBActivate[1]);
+            Assert.True(GameData.gunBActivate[2]);
+            Assert.False(GameData.bGameActivate || GameData.bBuyedLb || GameData.mapBActivate[1]);
+        });
+    }
+
+    [Fact]
+    public void TapsHitOnlyActiveEnabledTexturesUnderTheFinger() => Game.Run(() =>
+    {
+        Game.NewSave();
+        Game.Start();
+        var map = UnityEngine.GameObject.Find("Map1").GetComponent<UnityEngine.GUITexture>();
+        UnityEngine.Input.Tap(new UnityEngine.Vector2(190, 240));
+        Assert.True(GameData.hitGuiTexture(map));
+        map.enabled = false;
+        Assert.False(GameData.hitGuiTexture(map));
+        map.enabled = true;
+        UnityEngine.Input.Tap(new UnityEngine.Vector2(50, 240));
+        Assert.False(GameData.hitGuiTexture(map));
+        Game.Do("tap Map1");
+        UnityEngine.Input.Tap(new UnityEngine.Vector2(190, 240));
+        Assert.False(GameData.hitGuiTexture(map));
+        Assert.Equal(GameState.GAMESTORE, GameData.gameState);
+    });
 }
