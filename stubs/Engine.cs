@@ -57,7 +57,7 @@ namespace UnityEngine
         {
             if (activeSelf == state) return;
             activeSelf = state;
-            if (!inScene) return;
+            if (!inScene || Engine.Loading) return;
             foreach (var mb in components.OfType<MonoBehaviour>().ToList())
             {
                 if (state) { Engine.Wake(mb); if (mb.enabled) Engine.Call(mb, "OnEnable"); }
@@ -229,7 +229,7 @@ namespace UnityEngine
         {
             Time.time += Time.deltaTime;
             var scripts = Live().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
-            foreach (var mb in scripts.Where(m => m.enabled && !m.started && m)) { mb.started = true; Guard(() => Call(mb, "Start")); }
+            foreach (var mb in scripts.Where(m => m.enabled && !m.started && m && m.gameObject.activeSelf)) { mb.started = true; Guard(() => Call(mb, "Start")); }
             foreach (var mb in scripts.Where(m => m.enabled && m && m.gameObject.activeSelf && !m.gameObject.destroyed)) Guard(() => Call(mb, "Update"));
             foreach (var inv in invokes.Where(i => i.time <= Time.time + 1e-4f).OrderBy(i => i.time).ThenBy(i => i.order).ToList())
             {
