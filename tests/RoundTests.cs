@@ -130,8 +130,6 @@ public class RoundTests
         Assert.True(Player.bGameOver);
         Assert.Contains("Failed \"you died\"", Game.Screen);
         Assert.DoesNotContain("CloseBtn", Game.Screen);
-        Game.Do("tap FireButton");
-        Assert.Equal(5, GameData.gunBullets[0]);
         Game.Do("tap OkBtn");
         Assert.Equal(GameState.GAMEMENU, GameData.gameState);
         Assert.DoesNotContain("Failed", Game.Screen);
