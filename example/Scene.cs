@@ -45,7 +45,7 @@ public static class Scene
     static UISlider Slider(string name, GameObject parent, GameObject receiver, string function, float value)
     {
         var s = Add<UISlider>(Obj(name, parent));
-        s.eventReceiver = receiver; s.functionName = function; s.sliderValue = value;
+        s.sliderValue = value; s.eventReceiver = receiver; s.functionName = function;
         return s;
     }
 

@@ -1,5 +1,6 @@
-// Stand-in for the NGUI widgets the game uses. The host sets a slider's value as the player would
-// and sends its functionName to its eventReceiver; a tap on a widget's object sends OnPress/OnClick.
+// Stand-in for the NGUI widgets the game uses. A slider whose value changes, set from code or slid
+// by the player, sends its functionName to its eventReceiver; a tap on a widget's object sends
+// OnPress/OnClick.
 using UnityEngine;
 
 public class UILabel : MonoBehaviour
@@ -15,16 +16,23 @@ public class UISprite : MonoBehaviour
 
 public class UISlider : MonoBehaviour
 {
-    public float sliderValue;
+    float current;
     public GameObject eventReceiver;
     public string functionName = "OnSliderChange";
 
-    /// <summary>The player moves the slider.</summary>
-    public void Slide(float value)
+    public float sliderValue
     {
-        sliderValue = Mathf.Clamp(value, 0, 1);
-        if (eventReceiver) eventReceiver.SendMessage(functionName, SendMessageOptions.DontRequireReceiver);
+        get => current;
+        set
+        {
+            if (current == value) return;
+            current = value;
+            if (eventReceiver) eventReceiver.SendMessage(functionName, SendMessageOptions.DontRequireReceiver);
+        }
     }
+
+    /// <summary>The player moves the slider.</summary>
+    public void Slide(float value) => sliderValue = Mathf.Clamp(value, 0, 1);
 }
 
 public class UIInput : MonoBehaviour

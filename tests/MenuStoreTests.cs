@@ -158,7 +158,9 @@ public class MenuStoreTests
     {
         Game.NewSave();
         Game.Start();
-        Game.Do("tap Setting", "tap ModeSwitch");
+        Game.Do("tap Setting");
+        Assert.Contains("SensitivityLabel \"0.5\"; IntelligenceLabel \"10\"", Game.Screen);
+        Game.Do("tap ModeSwitch");
         Assert.Equal(GameMode.Custom, GameData.curMode);
         Assert.Contains("ModeKnob (400, 330, 100, 50)", Game.Screen);
         for (int i = 0; i < 45; i++) Game.Do("tap AddEnemies");
