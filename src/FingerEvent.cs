@@ -93,6 +93,9 @@ public class FingerEvent : MonoBehaviour {
 	}
     void FingerGestures_OnFingerMove(int fingerIndex, Vector2 fingerPos)
     {
+		// Outside play the tracked finger's position is kept, so play turns only by later moves.
+		if( beginFingerIndex == fingerIndex && GameData.gameState != GameState.GAMEPLAY )
+			beginFingerPos = fingerPos;
 		if(!GameSniper.playerController  || GameData.gameState != GameState.GAMEPLAY )return;
 		
 		if( beginFingerIndex == fingerIndex && bFingerMoveEnable)

@@ -86,8 +86,6 @@ public class GameSoundController : MonoBehaviour {
 				Messenger.AddListener("DrinkMedkitSound", DrinkMedkitSound);
 				//拿钱的声音
 				Messenger.AddListener("MoneyTakeSound", MoneyTakeSound);
-				//喝药声音
-				Messenger.AddListener("DrinkMedkitSound", DrinkMedkitSound);
 				//切换武器声音
 				Messenger.AddListener("SwitchShotSound", SwitchShotSound);
 

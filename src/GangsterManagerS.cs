@@ -118,6 +118,9 @@ public class GangsterManagerS : MonoBehaviour {
         // With no spawn points on this map, the wave is already cleared but nothing spawns.
         if (gos.Length <= 0)
             return;
+        // A wave holds no more enemies than the map has spawn points; the rest come in later waves.
+        if (num2 > gos.Length)
+            num2 = gos.Length;
 
         ArrayList gangstersPointMatch = new ArrayList();
         gangstersPointMatch.Clear();

@@ -650,7 +650,7 @@ public class GangsterS : MonoBehaviour
         }
 
          man.SetDestination(hideTarget.transform.position);
-         if (Vector3.Distance(transform.position, man.destination) < 1.0f)
+         if (Distance2Pos(transform.position, man.destination) < 1.0f)
          {
              if (TowardPlayer2())
              {

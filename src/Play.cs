@@ -198,8 +198,12 @@ public class Play : MonoBehaviour {
 			}else{//六镜狙击枪
 				Messenger<int>.Broadcast("switchWeapon",6);
 			}
-			// Forces the gun icon and ammo label to refresh next frame.
-			bInit=false;
+			// Refreshes the gun icon and ammo label; cover and the guide stay as they are.
+			foreach(GUITexture gun in gunsTexture){
+				gun.gameObject.SetActiveRecursively(false);
+			}
+			gunsTexture[GameData.curSelectedGun].gameObject.SetActiveRecursively(true);
+			updatePlayData();
 			Messenger.Broadcast("buttonClick");
 		}else if(GameData.hitGuiTexture(clipTexture)){
 			// Buys up to 5 clips at the current gun's price.

@@ -24,8 +24,8 @@ public class Player : MonoBehaviour {
     private static GUITexture armGuiTextures1;
 	
     /// <summary>
-    /// Muzzle point for the fire effect, bomb spawn and bleed effect; doShoot looks up an object
-    /// named shootPos if this is unset.
+    /// Muzzle point for the fire effect, bomb spawn and bleed effect; each of them looks up an
+    /// object named shootPos if this is unset.
     /// </summary>
     public Transform shootPos;
 
@@ -163,7 +163,9 @@ public class Player : MonoBehaviour {
 		armSightVec3.y = UnityEngine.Screen.height*0.5f;
 		armSightVec3.z = 0;
         cc = GetComponent<CharacterController>();
-        ccHeight = playerController.transform.position.y-cc.transform.position.y;
+        // The standing view height; in cover the view is 0.7 lower, so it is kept from before.
+        if (!bSquat)
+            ccHeight = playerController.transform.position.y-cc.transform.position.y;
 		
 		// Buttons and the scope overlay are found by name once and cached in statics.
 		if(!fireButton)
@@ -561,6 +563,8 @@ public class Player : MonoBehaviour {
         }
 		
 		// The bleed effect uses the muzzle's x and y with the player's own z.
+		if (!shootPos)
+			shootPos = GameObject.Find("shootPos").transform;
 		Vector3 tt = transform.position;
 		tt.y = shootPos.position.y;
 		tt.x = shootPos.position.x;
@@ -628,6 +632,8 @@ public class Player : MonoBehaviour {
 	{
         // Spawns the bomb at the muzzle and pushes it with a force of 2500 along
         // GameSniper.playerController's forward; the bomb prefab needs a Rigidbody.
+        if (!shootPos)
+            shootPos = GameObject.Find("shootPos").transform;
         GameObject desire = (GameObject)Instantiate(bomb, shootPos.transform.position, Quaternion.identity);
         desire.rigidbody.AddForce((GameSniper.playerController.forward) * 2500);
 	}

@@ -120,6 +120,7 @@ public class CombatTests
         gangsters[0].transform.position = new Vector3(0, 0, 8);
         gangsters[1].transform.position = new Vector3(0, 0, 20);
         Player.lifeValue = 50;
+        GameObject.Find("_Player").GetComponent<Player>().shootPos = null;
         Game.Do("wait 1");
         var printed = Game.Do("tap FireButton", "wait 1.35");
         Assert.Contains("sound: grenadeWarn", printed);
@@ -240,6 +241,12 @@ public class ProgressTests
         Game.Do("wait 2.1");
         Assert.Contains("LevelPassed", Game.Screen);
         Assert.Equal(3, GameData.level_DefaultMode_MAP1);
+
+        // On a map with fewer spawn points than the wave, each point takes one enemy.
+        Game.Do("tap OkBtn", "tap PlayBack", "tap Map1", "tap StorePlay");
+        foreach (var point in GameObject.FindGameObjectsWithTag("GangstersPoint1").Skip(3)) Object.Destroy(point);
+        Assert.DoesNotContain("exception", Game.Do("wait 4.1"));
+        Assert.Equal(3, GameObject.FindGameObjectsWithTag("Gangsters").Length);
     });
 
     [Fact]

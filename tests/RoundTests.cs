@@ -47,13 +47,16 @@ public class RoundTests
         Assert.True(Player.bHide);
         Assert.Equal(new Vector3(0, 0, -2), GameObject.Find("_Player").transform.position);
         Assert.Equal(0.9f, View.position.y, 3);
+        Game.Do("tap SwitchWeapon");
+        Assert.Equal(6, GameData.curSelectedGun);
+        Assert.True(GameObject.Find("Gun6").active);
+        Assert.Contains("PlayGun6", Game.Screen);
+        Assert.True(Player.bHide);
+        Assert.Equal(1, GameData.showGameDescCount);
         Game.Do("wait 1", "tap Hide");
         Assert.False(Player.bHide);
         Assert.Equal(1.6f, View.position.y, 3);
 
-        Game.Do("tap SwitchWeapon");
-        Assert.Equal(6, GameData.curSelectedGun);
-        Assert.True(GameObject.Find("Gun6").active);
         Game.Do("wait 1", "tap SwitchWeapon");
         Assert.Equal(7, GameData.curSelectedGun);
         Game.Do("wait 1", "tap SwitchWeapon");
