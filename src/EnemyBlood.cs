@@ -2,7 +2,7 @@
  * Drives three timed HUD overlays from messenger events: an enemy health slider, a floating kill
  * message and a sliding wave banner. Each show method stores a start time and sets a flag. Update
  * hides each overlay after 2, 1.5 or 5 seconds, moving the message up and the banner sideways
- * meanwhile, and leaving GS_GAMING hides all of them at once. The health bar and message each have
+ * meanwhile, and leaving GAMEPLAY hides all of them at once. The health bar and message each have
  * two copies, and Player.bSight picks the S copy when they are shown.
  */
 using UnityEngine;

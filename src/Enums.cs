@@ -4,7 +4,6 @@
  * poses takes one run of numbers.
  */
 
-// 0 is in play: GameSoundController2 compares gameState with 0.
 public enum GameState { GAMEPLAY = 0, GAMEMENU, GAMESTORE }
 
 public enum GameMode { DefaultMode, Custom }

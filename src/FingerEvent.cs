@@ -1,6 +1,6 @@
 /*
  * Turns a one-finger drag into rotation of GameSniper.playerController while the game is in
- * GS_GAMING. A move begin records the finger; each move rotates by the offset since the previous
+ * GAMEPLAY. A move begin records the finger; each move rotates by the offset since the previous
  * event and zeroes roll; the end clears tracking. A beginFingerIndex of -1 means no finger is
  * tracked. Touches that start right of xBJ are not tracked and disable dragging until a move ends.
  */

@@ -90,8 +90,8 @@ public class GameSoundController2 : MonoBehaviour {
 			//场景内嘈杂声音
 			sceneSoundAudio = gameObject.AddComponent("AudioSource") as AudioSource;
 			sceneSoundAudio.loop = true;
-			// Looping with a random clip swapped in every ten seconds by Update while gameState is
-			// 0.
+			// Looping with a random clip swapped in every ten seconds by Update while in
+			// GAMEPLAY.
 			sceneSoundAudio.playOnAwake = true;  
 			sceneSoundAudio.clip = sceneSound[0];
 			sceneSoundAudio.volume = 0.5f;
@@ -165,10 +165,10 @@ public class GameSoundController2 : MonoBehaviour {
 	
 	//角色说话声音
   public void PlayRadio() {
-			// The timestamp is set before the sound checks, so a muted or non-zero state still
+			// The timestamp is set before the sound checks, so a muted or non-play state still
 			// resets the fifteen second wait.
 			PlayRadioTime = Time.time;
-			if (!GameData.isSound || GameData.gameState != 0) {
+			if (!GameData.isSound || GameData.gameState != GameState.GAMEPLAY) {
 				return;
 			}
 			radioAudio.clip = radio[Random.Range(0, radio.Length)];
@@ -177,7 +177,7 @@ public class GameSoundController2 : MonoBehaviour {
 	
 	//场景嘈杂声音
   public void PlaySceneSound() {
-			if (!GameData.isSound || GameData.gameState != 0) {
+			if (!GameData.isSound || GameData.gameState != GameState.GAMEPLAY) {
 				return;
 			}
 			sceneSoundAudio.clip = sceneSound[Random.Range(0, sceneSound.Length)];
@@ -211,9 +211,9 @@ public class GameSoundController2 : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// gameState 0 is treated as in-play: menu noise pauses and scene noise, radio and
+		// In GAMEPLAY menu noise pauses and scene noise, radio and
 		// heartbeat run. Any other state plays menu noise and stops scene noise.
-		if (GameData.gameState == 0) {
+		if (GameData.gameState == GameState.GAMEPLAY) {
 			if (menuSoundAudio.isPlaying) {
 				menuSoundAudio.Pause();
 			}

@@ -238,7 +238,7 @@ public class Player : MonoBehaviour {
 	//	每一帧调用
     void Update()
     {
-        // Nothing runs outside the PLAY state, so menus freeze the player.
+        // Nothing runs outside the GAMEPLAY state, so menus freeze the player.
         if(GameData.gameState!=GameState.GAMEPLAY)
             return ;	
 
