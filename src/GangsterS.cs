@@ -91,7 +91,7 @@ public class GangsterS : MonoBehaviour
 
 
         // Difficulty level: the level number in default mode, otherwise the chosen intelligence
-        // setting cast to int.
+        // setting.
         int _level = 0;
         if (GameData.curMode == GameMode.DefaultMode)
         {
@@ -99,13 +99,13 @@ public class GangsterS : MonoBehaviour
         }
         else
         {
-            _level = (int)GameData.terroristsIntelligent;
+            _level = GameData.terroristsIntelligent;
         }
 
         // Damage taken is multiplied by defense, so a lower value is tougher. The floor falls 0.05
         // per level and stops at 0.2, e.g. level 10 gives a floor of 0.5 and defense in [0.5,
         // 1.1).
-        float defenseMin = 1.0f - ((float)_level * 0.05f);
+        float defenseMin = 1.0f - _level * 0.05f;
         if (defenseMin < 0.2f)
         {
             defenseMin = 0.2f;
@@ -128,7 +128,7 @@ public class GangsterS : MonoBehaviour
         // Chance of a moving fight pose: cap is 0.1 plus 0.02 per level, at most 0.5; the actual
         // value is drawn between 0.1 and that cap. These two are static, so each new gangster
         // overwrites them for all.
-        moveFight = (float)_level * 0.02f + 0.1f;
+        moveFight = _level * 0.02f + 0.1f;
         if (moveFight>0.5f)
         {
             moveFight = 0.5f;
@@ -137,7 +137,7 @@ public class GangsterS : MonoBehaviour
 
         // Cap grows 0.05 per level up to 0.8, e.g. level 4 gives 0.3; it is then randomised from
         // 0.1 up to the cap.
-        moveToMoveFight = (float)_level * 0.05f + 0.1f;
+        moveToMoveFight = _level * 0.05f + 0.1f;
         if (moveToMoveFight >= 0.8f)
         {
             moveToMoveFight = 0.8f;
@@ -152,7 +152,7 @@ public class GangsterS : MonoBehaviour
         }
         // Damage per hit on the player: 0.2 per level on top of the minimum, capped at 45, e.g.
         // level 10 with minimum 5 gives up to 7.
-        attackforce = (float)_level * 0.2f + attackforceMin;
+        attackforce = _level * 0.2f + attackforceMin;
         if (attackforce > 45)
         {
             attackforce = 45;
@@ -168,7 +168,7 @@ public class GangsterS : MonoBehaviour
      
         // Hit chance per shot: 0.45 plus 0.015 per level, capped at 0.8 (reached at level 24),
         // randomised between 0.45 and the cap.
-        hitPlayRandom = 0.45f + (float)_level * 0.015f;
+        hitPlayRandom = 0.45f + _level * 0.015f;
         
         if (hitPlayRandom > 0.8f)
         {
@@ -194,7 +194,7 @@ public class GangsterS : MonoBehaviour
         // truncation applies.
         if (GameData.curMap == 2)
         {
-            rewardCoins += (int)((float)rewardCoins * 0.5f);
+            rewardCoins += (int)(rewardCoins * 0.5f);
         }
         else if (GameData.curMap == 3)
         {
@@ -1176,7 +1176,7 @@ public class GangsterS : MonoBehaviour
         if (bHitHead)
         {
             // Head kills pay 30% more, truncated; for example 200 coins becomes 260.
-            rewardCoins = (int)(((float)rewardCoins) * 1.3f);
+            rewardCoins = (int)(rewardCoins * 1.3f);
             Messenger<string, int>.Broadcast("showKillEnemyMsg", (string.Empty + rewardCoins), 1);
             
             Messenger.Broadcast("PlayNiceSound");

@@ -123,7 +123,7 @@ public class Store : MonoBehaviour
 		// Slider 0..1 maps to 0.03..1.03, then truncates to two decimals; e.g. 0.456 gives 0.486,
 		// stored as 0.48.
 		GameData.sensitivityValue = 0.03f+sensitivity.sliderValue*100*0.01f;
-		GameData.sensitivityValue=(int)(GameData.sensitivityValue*100)/(float)100;
+		GameData.sensitivityValue=(int)(GameData.sensitivityValue*100)/100f;
 		sensitivityLabel.text = ""+GameData.sensitivityValue;
 	}
 	
