@@ -64,21 +64,21 @@ public class AdjustGui : MonoBehaviour
 	
 	void AdjustGuiTexture( GUITexture guiTexture )
 	{
-		Rect tmpGameObject = guiTexture.pixelInset;
-		tmpGameObject.y = ( 240 - tmpGameObject.y - tmpGameObject.height ) * yScale;
+		Rect pInset = guiTexture.pixelInset;
+		pInset.y = ( 240 - pInset.y - pInset.height ) * yScale;
 		
 		// Squares scale height by xScale to stay square. E.g. at 1600x960, y 100 with height 50
 		// gives y' 180, height 100, final y 200.
-		if( tmpGameObject.width == tmpGameObject.height )
-			tmpGameObject.height *= xScale;
+		if( pInset.width == pInset.height )
+			pInset.height *= xScale;
 		else
-			tmpGameObject.height *= yScale;
+			pInset.height *= yScale;
 
-		tmpGameObject.x *= xScale;
-		tmpGameObject.width *= xScale;
-		tmpGameObject.y = Screen.height * 0.5f - tmpGameObject.y - tmpGameObject.height;
+		pInset.x *= xScale;
+		pInset.width *= xScale;
+		pInset.y = Screen.height * 0.5f - pInset.y - pInset.height;
 		
 		
-		guiTexture.pixelInset = tmpGameObject;
+		guiTexture.pixelInset = pInset;
 	}
 }

@@ -70,13 +70,13 @@ public class GangsterManagerS : MonoBehaviour {
 
     public void makeGangstersWaveDefaultMode()
     {
-        float num2 = GameData.level_DefaultMode * 0.1f + 1;
+        float maxFighting = GameData.level_DefaultMode * 0.1f + 1;
         // The cap uses the wave size rolled for the previous wave.
-        if (num2 > GameData.gCountOneWave_DefaultMode)
-            num2 = GameData.gCountOneWave_DefaultMode;
-        // num2 is a float, so the float overload of Random.Range is used (max inclusive) and the
-        // cast truncates. For example, level 15 gives 2.5, so 1 or 2 enemies fight at once.
-        GangsterS.fightingGCount = (int)Random.Range(1, num2);
+        if (maxFighting > GameData.gCountOneWave_DefaultMode)
+            maxFighting = GameData.gCountOneWave_DefaultMode;
+        // maxFighting is a float, so the float overload of Random.Range is used (max inclusive)
+        // and the cast truncates. For example, level 15 gives 2.5, so 1 or 2 enemies fight at once.
+        GangsterS.fightingGCount = (int)Random.Range(1, maxFighting);
         curWave++;
         Messenger<string>.Broadcast("showWave", ""+curWave);
         Messenger.Broadcast("PlayNextWaveSound");
@@ -103,11 +103,11 @@ public class GangsterManagerS : MonoBehaviour {
             tempCount = GameData.gCount_CustomMode - GameData.gCountKilled_CustomMode;
             tempGCount = GameData.gCountOneWave_CustomMode;
         }
-        int num2;
+        int waveCount;
         if (tempGCount > tempCount)
-            num2 = tempCount;
+            waveCount = tempCount;
         else
-            num2 = tempGCount;
+            waveCount = tempGCount;
 
 
         // Old enemies and bodies are removed before the new wave is placed.
@@ -119,8 +119,8 @@ public class GangsterManagerS : MonoBehaviour {
         if (gos.Length <= 0)
             return;
         // A wave holds no more enemies than the map has spawn points; the rest come in later waves.
-        if (num2 > gos.Length)
-            num2 = gos.Length;
+        if (waveCount > gos.Length)
+            waveCount = gos.Length;
 
         ArrayList gangstersPointMatch = new ArrayList();
         gangstersPointMatch.Clear();
@@ -128,7 +128,7 @@ public class GangsterManagerS : MonoBehaviour {
         {
             gangstersPointMatch.Add(go);
         }
-        for (int k = 0; k < num2; k++)
+        for (int k = 0; k < waveCount; k++)
         {
             int n = Random.Range(0, gangstersPointMatch.Count);
             GameObject go = (GameObject)gangstersPointMatch[n];
@@ -146,10 +146,10 @@ public class GangsterManagerS : MonoBehaviour {
 
     public void makeGangstersWaveCustomMode()
     {
-        float num2 = GameData.level_DefaultMode * 0.1f + 1;
-        if (num2 > GameData.gCountOneWave_CustomMode)
-            num2 = GameData.gCountOneWave_CustomMode;
-        GangsterS.fightingGCount = (int)Random.Range(1, num2);
+        float maxFighting = GameData.level_DefaultMode * 0.1f + 1;
+        if (maxFighting > GameData.gCountOneWave_CustomMode)
+            maxFighting = GameData.gCountOneWave_CustomMode;
+        GangsterS.fightingGCount = (int)Random.Range(1, maxFighting);
         curWave++;
         Messenger<string>.Broadcast("showWave", "" + curWave);
         Messenger.Broadcast("PlayNextWaveSound");

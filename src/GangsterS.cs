@@ -1030,19 +1030,19 @@ public class GangsterS : MonoBehaviour
     {
         if (!moveTarget)
         {
-            GameObject _mt  = null;
+            GameObject point  = null;
             if (Random.value > 0.5f)
             {
-                _mt = gangsterPoints[Random.Range(0, gangsterPoints.Length)];
+                point = gangsterPoints[Random.Range(0, gangsterPoints.Length)];
             }
             else
             {
-                _mt = hidePoints[Random.Range(0, hidePoints.Length)];
+                point = hidePoints[Random.Range(0, hidePoints.Length)];
             }
 
-            if (_mt)
+            if (point)
             {
-                moveTarget = _mt.transform;
+                moveTarget = point.transform;
             }
         }
 
@@ -1227,12 +1227,11 @@ public class GangsterS : MonoBehaviour
 
         gState = GangsterStateS.Die;
 
-        GameObject[] _null = GameObject.FindGameObjectsWithTag("Gangsters");
 
 
         // When the last living gangster dies, either the level or custom game is over (next one
         // starts after 2 s) or another wave is spawned.
-        if (_null.Length == 0)
+        if (GameObject.FindGameObjectsWithTag("Gangsters").Length == 0)
         {
             if (GameData.curMode == GameMode.DefaultMode)
             {
@@ -1299,9 +1298,8 @@ public class GangsterS : MonoBehaviour
         {
             return;
         }
-        GameObject[] _null = GameObject.FindGameObjectsWithTag("Gangsters");
 
-        if (_null.Length == 0)
+        if (GameObject.FindGameObjectsWithTag("Gangsters").Length == 0)
         {
                 Messenger.Broadcast("makeGangstersWaveCustomMode");
  
@@ -1728,10 +1726,9 @@ public class GangsterS : MonoBehaviour
         {
             towardPlayer = GameObject.Find("towardto").transform;
         }
-        Vector3 tagerPos = towardPlayer.position;
 
         RaycastHit hit;
-        if (Physics.Linecast(shootPos.position, tagerPos, out hit))
+        if (Physics.Linecast(shootPos.position, towardPlayer.position, out hit))
         {
             if (hit.collider.gameObject.name != "_Player")
             {

@@ -378,8 +378,7 @@ public class Player : MonoBehaviour {
     {
         // Crouches: moves to the map's hide marker, found by the tag PlayerHidePos plus curMap
         // (map 2 gives PlayerHidePos2), lowers the view 0.7 units and halves the speed.
-        Vector3 temp= GameObject.FindGameObjectWithTag("PlayerHidePos"+GameData.curMap).transform.position;
-        transform.position = temp;
+        transform.position = GameObject.FindGameObjectWithTag("PlayerHidePos"+GameData.curMap).transform.position;
         Vector3 tt = playerController.transform.position;
         tt.y -= 0.7f;
         playerController.transform.position=tt;
@@ -392,8 +391,7 @@ public class Player : MonoBehaviour {
     {
         // Sets the view height from ccHeight rather than adding 0.7 back, so the result is the
         // same however many times DoHide ran.
-        Vector3 temp = GameObject.FindGameObjectWithTag("PlayerPos" + GameData.curMap).transform.position;
-        transform.position=temp;
+        transform.position=GameObject.FindGameObjectWithTag("PlayerPos" + GameData.curMap).transform.position;
 
         Vector3 tt=playerController.transform.position;
         tt.y=cc.transform.position.y + ccHeight;
@@ -402,7 +400,7 @@ public class Player : MonoBehaviour {
         bSquat=false;
     }
 	
-	private bool ReloadGun(bool qz)
+	private bool ReloadGun(bool force)
 	{
 		// Returns true when it has handled the trigger pull instead of a shot, so shoot stops.
 		// Unforced, it acts only on an empty gun; forced, it acts unless the clip is full. With
@@ -413,9 +411,9 @@ public class Player : MonoBehaviour {
 		if(bReload)
 			return false;
 			
-        if(qz || GameData.gunBullets[GameData.curSelectedGun]==0)
+        if(force || GameData.gunBullets[GameData.curSelectedGun]==0)
 		{
-			if(qz && GameData.gunBullets[GameData.curSelectedGun]==GameData.gunsBulletsPerClip[GameData.curSelectedGun])
+			if(force && GameData.gunBullets[GameData.curSelectedGun]==GameData.gunsBulletsPerClip[GameData.curSelectedGun])
 			{
 				return false;
 			}
@@ -455,8 +453,7 @@ public class Player : MonoBehaviour {
         if (ReloadGun(false))
             return;
                     
-        float width = Time.time - beginShootTime;
-        if (width >= ShootingInterval)
+        if (Time.time - beginShootTime >= ShootingInterval)
         {
             doShoot();
         }
@@ -477,8 +474,7 @@ public class Player : MonoBehaviour {
 			{
 				if (!shootPos)
 				{
-	                GameObject tt = GameObject.Find("shootPos");
-	                shootPos = tt.transform;
+	                shootPos = GameObject.Find("shootPos").transform;
 					
 				}
 				
@@ -508,8 +504,7 @@ public class Player : MonoBehaviour {
 					Instantiate(bleedEffect, hit.point, Camera.main.transform.rotation);
 	                hit.collider.gameObject.SendMessageUpwards("ApplyDamage", true);
 	            }
-				else if (hit 
-					.collider.gameObject.tag == "GangsterBody")
+				else if (hit.collider.gameObject.tag == "GangsterBody")
 	            {
 					Instantiate(bleedEffect, hit.point, Camera.main.transform.rotation);
 	                hit.collider.gameObject.SendMessageUpwards("ApplyDamage", false);
@@ -546,14 +541,14 @@ public class Player : MonoBehaviour {
 	}
 
     // 玩家被击中
-    public void ApplyDamage(float lv)
+    public void ApplyDamage(float damage)
     {
         if (bGameOver)
             return;
 		
 		// Damage is scaled by GameData.defensePowerxs and the result truncated toward zero: life
-		// 100, lv 15 and a factor of 0.5 give 100-7.5 = 92.5, stored as 92.
-		float subV = lv*GameData.defensePowerxs;
+		// 100, damage 15 and a factor of 0.5 give 100-7.5 = 92.5, stored as 92.
+		float subV = damage*GameData.defensePowerxs;
         lifeValue = (int)(lifeValue- subV);
         // At zero or below the player dies, but the bleed effect and data update below still run
         // for this hit.
@@ -634,7 +629,7 @@ public class Player : MonoBehaviour {
         // GameSniper.playerController's forward; the bomb prefab needs a Rigidbody.
         if (!shootPos)
             shootPos = GameObject.Find("shootPos").transform;
-        GameObject desire = (GameObject)Instantiate(bomb, shootPos.transform.position, Quaternion.identity);
-        desire.rigidbody.AddForce((GameSniper.playerController.forward) * 2500);
+        GameObject bombObject = (GameObject)Instantiate(bomb, shootPos.transform.position, Quaternion.identity);
+        bombObject.rigidbody.AddForce((GameSniper.playerController.forward) * 2500);
 	}
 }
