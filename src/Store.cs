@@ -43,7 +43,7 @@ public class Store : MonoBehaviour
 	public UILabel medicalCount;
 	public UILabel coinsCount;
 
-    //SrtoreWeapons
+    //StoreWeapons
 	public GUITexture [] weaponsTexture;	
 	public GUITexture preTexture;
 	public GUITexture nextTexture;

@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-// Job 24: package check, exit dialog, pay request (unpaid), coin reset through the activity stand-in.
+// The package check, exit dialog, pay request (unpaid), coin reset through the activity stand-in.
 public class AndroidTests
 {
     [Fact]

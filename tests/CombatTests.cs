@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 12-15: shooting, the grenade, the gangsters' fight, waves and levels.
+// Shooting, the grenade, the gangsters' fight, waves and levels.
 public class CombatTests
 {
     static GameObject[] StartWave(int gun = 0)

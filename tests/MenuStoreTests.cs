@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-9: launch, menu, maps, the store's pages, back and play.
+// Launch, menu, maps, the store's pages, back and play.
 public class MenuStoreTests
 {
     [Fact]

@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-// Job 22: listen, remove, broadcast with 0-3 arguments; a wrong signature throws; the requiring mode throws with no listener.
+// Listen, remove, broadcast with 0-3 arguments; a wrong signature throws; the requiring mode throws with no listener.
 public class MessengerTests
 {
     [Fact]

@@ -1,6 +1,6 @@
 using Xunit;
 
-// Job 23: coins, medkits, guns, clips, levels, mode and settings survive a restart.
+// Coins, medkits, guns, clips, levels, mode and settings survive a restart.
 public class PersistenceTests
 {
     [Fact]

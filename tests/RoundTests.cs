@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 10, 11 and 16-21: the round's start, the HUD, death, notices, dialog buttons, looking
+// The round's start, the HUD, death, notices, dialog buttons, looking
 // around, camera shake and sounds.
 public class RoundTests
 {
