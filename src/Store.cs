@@ -413,7 +413,7 @@ public class Store : MonoBehaviour
 	
 	void doStoreSetting()
 	{		
-		// Tapping the mode switch toggles Custom and Level and slides the knob to the right or
+		// Tapping the mode switch toggles Custom and DefaultMode and slides the knob to the right or
 		// left edge of its track; showSetting draws the same positions.
 		if (GameData.hitGuiTexture(modeBgTexture))
 		{
