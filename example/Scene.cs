@@ -119,13 +119,13 @@ public static class Scene
         Obj("CameraSight", view); Obj("CameraMain", view);
         Obj("towardto", playerObj, 0, 1.2f, 0);
         var shootPos = Obj("shootPos", view, 0.2f, -0.2f, 0.5f);
-        var guns = Obj("Sniper", view, 0.2f, -0.3f, 0.4f);
+        var guns = Obj("Guns", view, 0.2f, -0.3f, 0.4f);
         sniper.player = player; sniper.view = view;
         sniper.guns = Enumerable.Range(0, 8).Select(i =>
         {
             var gun = Obj("Gun" + i, guns);
             Clips(gun, GunClips);
-            var mesh = Obj("GunMesh" + i, gun); Add<Renderer>(mesh);
+            var mesh = Obj("Sniper", gun); Add<Renderer>(mesh); // the model that the scope hides
             Add<SniperAnim>(gun).gun = mesh;
             if (i < 6) Add<GunSoundController>(gun); else Sounds(Add<DeagleSoundController>(gun));
             return Hidden(gun);

@@ -102,6 +102,7 @@ public class CombatTests
         Assert.True(GameObject.Find("Sight"));
         Game.Do("tap SwitchShoot");
         Assert.Equal(60, Camera.main.fov);
+        Assert.Equal(0, Assert.Single(Enumerable.Range(0, 8).Where(i => GameObject.Find("Gun" + i))));
 
         var player = GameObject.Find("_Player").transform;
         Game.Do("key W 1");
